@@ -6,7 +6,6 @@ using System.Reflection;
 using System.Xml.Linq;
 using SuperMap.Desktop;
 using SuperMap.Desktop.UI;
-using SuperMap.Mapping;
 using SuperMap.UI;
 namespace ThemeEps2D.Example
 {
@@ -52,12 +51,14 @@ namespace ThemeEps2D.Example
 			return this.Buttons.FirstOrDefault(button => button.ClassName == className || button.ClassName.EndsWith("." + className));
 		}
 		/// <summary>
-		/// Selects these layers in the layers tree, as the user does before clicking a button.
+		/// Selects every layer of the active map window in the layers tree, as the user does before
+		/// clicking a button; with no map window active nothing is selected.
 		/// </summary>
-		public static void SelectLayers(IEnumerable<Layer> layers)
+		public static void SelectActiveMapLayers()
 		{
+			IFormMap activeMap = Application.ActiveApplication.MainForm.FormManager.ActiveForm as IFormMap;
 			IDockBar dockBar = Application.ActiveApplication.MainForm.DockBarManager[typeof(LayersControlManager)];
-			((LayersControlManager)dockBar.Control).LayersTree.SelectedNodes = layers.Select(layer => new LayersTreeNodeBase(layer)).ToArray();
+			((LayersControlManager)dockBar.Control).LayersTree.SelectedNodes = activeMap == null ? new System.Windows.Forms.TreeNode[0] : activeMap.MapControl.Map.Layers.Select(layer => new LayersTreeNodeBase(layer)).ToArray();
 		}
 	}
 }

@@ -53,8 +53,7 @@ namespace ThemeEps2D.Example
 			Application.ActiveDatasets = datasets.ToArray();
 			foreach (PluginHost.Button button in buttons)
 			{
-				IFormMap activeMap = Application.ActiveApplication.MainForm.FormManager.ActiveForm as IFormMap;
-				PluginHost.SelectLayers(activeMap == null ? Enumerable.Empty<Layer>() : activeMap.MapControl.Map.Layers);
+				PluginHost.SelectActiveMapLayers();
 				bool enabled = button.Action.Enable();
 				Console.WriteLine("{0} ({1}): Enable() {2}", button.Caption, button.ClassName, enabled);
 				if (enabled)
