@@ -7,7 +7,7 @@ namespace ThemeEps2D.Example
 	/// <summary>
 	/// A layer's EPS settings, read through SuLayerEps.mpx's getters.
 	/// </summary>
-	public class EpsSettings
+	public static class EpsSettings
 	{
 		[DllImport("SuLayerEps.mpx")]
 		private static extern int GetMaxSymbolLevel(IntPtr handle);
@@ -23,13 +23,6 @@ namespace ThemeEps2D.Example
 		private static extern int GetMapScale(IntPtr handle);
 		[DllImport("SuLayerEps.mpx")]
 		private static extern IntPtr GetSymFieldName(IntPtr handle);
-		public int MaxSymbolLevel;
-		public int MinSymbolLevel;
-		public int DrawSymbolMode;
-		public int UseColorMode;
-		public int CustomColor;
-		public int MapScale;
-		public string SymFieldName;
 		/// <summary>
 		/// The layer's native object, which the host keeps in the non-public ugcHandle.
 		/// </summary>
@@ -41,23 +34,13 @@ namespace ThemeEps2D.Example
 				return new IntPtr(Pointer.Unbox(boxed));
 			}
 		}
-		public static EpsSettings Read(Layer layer)
+		/// <summary>
+		/// The layer's seven settings on one line, the custom colour as 0x00BBGGRR in hex.
+		/// </summary>
+		public static string Read(Layer layer)
 		{
 			IntPtr handle = HandleOf(layer);
-			return new EpsSettings
-			{
-				MaxSymbolLevel = GetMaxSymbolLevel(handle),
-				MinSymbolLevel = GetMinSymbolLevel(handle),
-				DrawSymbolMode = GetDrawSymbolMode(handle),
-				UseColorMode = GetUseColorMode(handle),
-				CustomColor = GetCustomColor(handle),
-				MapScale = GetMapScale(handle),
-				SymFieldName = Marshal.PtrToStringUni(GetSymFieldName(handle))
-			};
-		}
-		public override string ToString()
-		{
-			return string.Format("max {0} min {1} draw {2} colour mode {3} colour 0x{4:X6} scale {5} field \"{6}\"", this.MaxSymbolLevel, this.MinSymbolLevel, this.DrawSymbolMode, this.UseColorMode, this.CustomColor, this.MapScale, this.SymFieldName);
+			return string.Format("max {0} min {1} draw {2} colour mode {3} colour 0x{4:X6} scale {5} field \"{6}\"", GetMaxSymbolLevel(handle), GetMinSymbolLevel(handle), GetDrawSymbolMode(handle), GetUseColorMode(handle), GetCustomColor(handle), GetMapScale(handle), Marshal.PtrToStringUni(GetSymFieldName(handle)));
 		}
 	}
 }

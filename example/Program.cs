@@ -27,6 +27,7 @@ namespace ThemeEps2D.Example
 			List<PluginHost.Button> buttons = new List<PluginHost.Button>();
 			for (int i = 0; i < args.Length; i++)
 			{
+				PluginHost.Button command = host.Find(args[i]);
 				if (args[i] == "--map" && i + 1 < args.Length)
 				{
 					Layers layers = Application.ActiveApplication.CreateMapWindow().MapControl.Map.Layers;
@@ -39,9 +40,9 @@ namespace ThemeEps2D.Example
 				{
 					datasets.Add(ParseDataset(args[i]));
 				}
-				else if (host.Find(args[i]) != null)
+				else if (command != null)
 				{
-					buttons.Add(host.Find(args[i]));
+					buttons.Add(command);
 				}
 				else
 				{

@@ -56,7 +56,7 @@ namespace ThemeEps2D.Tests
 		}
 		internal static string[] Settings(Layers layers)
 		{
-			return layers.Select(layer => EpsSettings.Read(layer).ToString()).ToArray();
+			return layers.Select(layer => EpsSettings.Read(layer)).ToArray();
 		}
 		/// <summary>
 		/// Runs a command with the active map's layers selected; when fill is given, fills its
