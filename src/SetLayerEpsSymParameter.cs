@@ -75,7 +75,8 @@ namespace ThemeEps2D
 			this.panel1.BackColor = System.Drawing.Color.FromArgb(this.m_nCustomColor & 255, this.m_nCustomColor >> 8 & 255, this.m_nCustomColor >> 16 & 255);
 			this.CancelButton = this.button_Cancel;
 			this.AcceptButton = this.button_Ok;
-			// Giving OK a DialogResult closes the dialog with OK after button_Ok_Click has run.
+			// Giving OK a DialogResult closes the dialog with OK after button_Ok_Click has run,
+			// unless that handler resets it.
 			this.AcceptButton.DialogResult = System.Windows.Forms.DialogResult.OK;
 		}
 		private void panel1_MouseDown(object sender, System.Windows.Forms.MouseEventArgs e)
@@ -110,11 +111,17 @@ namespace ThemeEps2D
 					this.m_nUseColorMode = 2;
 				}
 			}
-			// Convert.ToInt32 throws FormatException on non-numeric text, and the dialog has no
-			// handler for it. No check is made that the minimum level is not above the maximum.
-			this.m_dMapScale = System.Convert.ToInt32(this.textBox_mapScale.Text);
-			this.m_nMaxSymbolLevel = System.Convert.ToInt32(this.textBox_MaxSymbolLevel.Text);
-			this.m_nMinSymbolLevel = System.Convert.ToInt32(this.textBox_MinSymbolLevel.Text);
+			// Non-numeric or empty text changes no level or scale and does not give OK. No check is
+			// made that the minimum level is not above the maximum.
+			int mapScale, maxSymbolLevel, minSymbolLevel;
+			if (!int.TryParse(this.textBox_mapScale.Text, out mapScale) || !int.TryParse(this.textBox_MaxSymbolLevel.Text, out maxSymbolLevel) || !int.TryParse(this.textBox_MinSymbolLevel.Text, out minSymbolLevel))
+			{
+				this.DialogResult = System.Windows.Forms.DialogResult.None;
+				return;
+			}
+			this.m_dMapScale = mapScale;
+			this.m_nMaxSymbolLevel = maxSymbolLevel;
+			this.m_nMinSymbolLevel = minSymbolLevel;
 			this.m_strSymbolInfoField = this.textBox_SymbolInfoField.Text;
 			// Packs the colour back into the same 0x00BBGGRR layout that the Load handler reads.
 			this.m_nCustomColor = ((int)this.panel1.BackColor.B << 16 | (int)this.panel1.BackColor.G << 8 | (int)this.panel1.BackColor.R);

@@ -1,5 +1,6 @@
 using System.IO;
 using System.Linq;
+using System.Windows.Forms;
 using SuperMap.Data;
 using SuperMap.Desktop;
 using ThemeEps2D.Example;
@@ -60,6 +61,21 @@ namespace ThemeEps2D.Tests
 			SetLayerEpsSymParameter dialog = new SetLayerEpsSymParameter { m_nDrawSymbolMode = drawMode, m_nUseColorMode = colourMode };
 			Host.WithDialog(() => dialog.ShowDialog(), shown => { }, "button_Ok");
 			Assert.Equal(new[] { savedDrawMode, savedColourMode }, new[] { dialog.m_nDrawSymbolMode, dialog.m_nUseColorMode });
+		}
+		[Fact]
+		public void TheDialogGivesNoOkAndNoValueForANonNumericLevel()
+		{
+			SetLayerEpsSymParameter dialog = new SetLayerEpsSymParameter { m_nMaxSymbolLevel = 10 };
+			DialogResult afterOk = DialogResult.OK;
+			Host.WithDialog(() => dialog.ShowDialog(), shown =>
+			{
+				Host.Find<TextBox>(shown, "textBox_MaxSymbolLevel").Text = "12";
+				Host.Find<TextBox>(shown, "textBox_MinSymbolLevel").Text = "";
+				Host.Find<Button>(shown, "button_Ok").PerformClick();
+				afterOk = shown.DialogResult;
+			}, "button_Cancel");
+			Assert.Equal(DialogResult.None, afterOk);
+			Assert.Equal(10, dialog.m_nMaxSymbolLevel);
 		}
 		[Fact]
 		public void AFailingRunWritesToTheOutputAndAddsNoLayer()
