@@ -8,8 +8,8 @@ using SuperMap.UI;
 namespace ThemeEps2D
 {
 	/// <summary>
-	/// Applies EPS settings to the layers selected in the layers tree: the first resolved layer is
-	/// set up and the others copy its parameters.
+	/// Applies EPS settings to the EPS layers selected in the layers tree: the first one is set up
+	/// and the others copy its parameters.
 	/// </summary>
 	internal class LayerEps2DModifier : CtrlAction
 	{
@@ -32,15 +32,13 @@ namespace ThemeEps2D
 				IntPtr refHandle = System.IntPtr.Zero;
 				for (int i = 0; i < layersTree.SelectedNodes.Length; i++)
 				{
-					// Selected nodes that are not layer nodes, or that resolve to no layer, are
-					// skipped and cannot become the reference.
+					// Selected nodes that are not layer nodes, that resolve to no layer, or whose
+					// layer is not of an EPS type, are skipped and cannot become the reference.
 					LayersTreeNodeBase layersTreeNodeBase = layersTree.SelectedNodes[i] as LayersTreeNodeBase;
 					if (layersTreeNodeBase != null)
 					{
 						Layer layer = Toolkit.GetLayerFromLayersTree(layersTreeNodeBase);
-						// The dataset type is not checked here, so a non-EPS layer in the
-						// selection is also passed to the native library.
-						if (layer != null)
+						if (layer != null && CheckLayerDatasetIsEPSLayer(layer.Dataset))
 						{
 							IntPtr layerHandle = GetObjectHandle(layer);
 							if (refHandle == System.IntPtr.Zero)

@@ -9,7 +9,7 @@ namespace ThemeEps2D
 {
 	/// <summary>
 	/// Command that edits the symbol settings of the layers selected in the layers tree: the dialog
-	/// edits the first selected layer and the rest copy it.
+	/// edits the first selected symbol-library layer and the other such layers copy it.
 	/// </summary>
 	internal class LayerEps2DModifier2 : CtrlAction
 	{
@@ -62,16 +62,14 @@ namespace ThemeEps2D
 					SuperMap.UI.LayersTreeNodeBase layersTreeNodeBase = layersTree.SelectedNodes[i] as SuperMap.UI.LayersTreeNodeBase;
 					if (layersTreeNodeBase != null)
 					{
-						// Selected nodes that are not layer nodes, or that have no layer, are
-						// skipped.
+						// Selected nodes that are not layer nodes, that have no layer, or whose
+						// layer has no symbol-library dataset, are skipped.
 						Layer layerFromLayersTree = Toolkit.GetLayerFromLayersTree(layersTreeNodeBase);
-						if (layerFromLayersTree != null)
+						if (layerFromLayersTree != null && CheckLayerDatasetIsEPSLayer(layerFromLayersTree.Dataset) == true)
 						{
-                            // Selected layers are not checked for a symbol-library dataset here;
-                            // only Enable looks at the dataset type.
                             IntPtr clayerHandle = this.GetObjectHandle(layerFromLayersTree);
-							// The first selected layer that resolves to a layer is the one edited
-							// in the dialog and becomes the clone source.
+							// The first selected symbol-library layer is the one edited in the
+							// dialog and becomes the clone source.
 							if (zeroHandle == IntPtr.Zero)
 							{
 								SetLayerEpsSymParameter mySetLayerEpsSymParameter = new SetLayerEpsSymParameter();

@@ -1,5 +1,7 @@
+using System;
 using System.Drawing;
 using System.Linq;
+using System.Runtime.InteropServices;
 using System.Windows.Forms;
 using SuperMap.Data;
 using SuperMap.Desktop;
@@ -14,6 +16,9 @@ namespace ThemeEps2D.Tests
 	/// </summary>
 	public class CommandTests
 	{
+		// Gives a layer the set-up values, which LayerEps2DModifier gives to the EPS types only.
+		[DllImport("SuThemeEps.mpx")]
+		private static extern void SetupUGLayerEps(IntPtr handle);
 		[Fact]
 		public void LoadingMakesLayersOfExtensionType10001LayerEps()
 		{
@@ -50,12 +55,12 @@ namespace ThemeEps2D.Tests
 			Assert.Equal(new[] { Host.Untouched }, Host.Settings(before));
 		}
 		[Fact]
-		public void LayerEps2DModifierSetsUpTheSelectedLayers()
+		public void LayerEps2DModifierSetsUpTheSelectedEpsLayers()
 		{
 			Host.Start();
-			Layers layers = Host.OpenMap(DatasetType.RegionEPS, DatasetType.LineEPS, DatasetType.Region);
+			Layers layers = Host.OpenMap(DatasetType.Region, DatasetType.RegionEPS, DatasetType.LineEPS);
 			Host.Click("LayerEps2DModifier");
-			Assert.Equal(new[] { Host.SetUp, Host.SetUp, Host.SetUp }, Host.Settings(layers));
+			Assert.Equal(new[] { Host.Untouched, Host.SetUp, Host.SetUp }, Host.Settings(layers));
 		}
 		[Fact]
 		public void AddLayerEps2DToCurMap2StoresTheDialogsValuesOnEveryLayer()
@@ -89,11 +94,11 @@ namespace ThemeEps2D.Tests
 			Assert.Equal(new[] { Host.Untouched, Host.Untouched }, Host.Settings(Host.ActiveLayers()));
 		}
 		[Fact]
-		public void LayerEps2DModifier2EditsTheFirstSelectedLayerAndCopiesIt()
+		public void LayerEps2DModifier2EditsTheFirstSelectedSymbolLayerAndCopiesIt()
 		{
 			Host.Start();
-			Layers layers = Host.OpenMap(DatasetType.EPS, DatasetType.LineEPS, DatasetType.LinkEPS);
-			Host.Click("LayerEps2DModifier");
+			Layers layers = Host.OpenMap(DatasetType.LineEPS, DatasetType.EPS, DatasetType.LinkEPS);
+			SetupUGLayerEps(EpsSettings.HandleOf(layers.ElementAt(1)));
 			string shown = null;
 			Host.Click("LayerEps2DModifier2", dialog =>
 			{
@@ -105,7 +110,7 @@ namespace ThemeEps2D.Tests
 			});
 			Assert.Equal("10 1 10000 SymbolInfo True True FFFF0000", shown);
 			string edited = "max 10 min 1 draw 1 colour mode 0 colour 0x0000FF scale 5000 field \"SymbolInfo\"";
-			Assert.Equal(new[] { edited, edited, edited }, Host.Settings(layers));
+			Assert.Equal(new[] { Host.Untouched, edited, edited }, Host.Settings(layers));
 		}
 	}
 }
