@@ -87,7 +87,7 @@ namespace ThemeEps2D
 					if (layersTreeNodeBase != null)
 					{
 						Layer layer = Toolkit.GetLayerFromLayersTree(layersTreeNodeBase);
-						if (CheckLayerDatasetIsEPSLayer(layer.Dataset))
+						if (layer != null && CheckLayerDatasetIsEPSLayer(layer.Dataset))
 						{
 							ret = true;
 							break;

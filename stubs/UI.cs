@@ -23,11 +23,12 @@ namespace SuperMap.UI
 		public TreeNode[] SelectedNodes { get; set; }
 	}
 	/// <summary>
-	/// A node of the layers tree made for one layer, which it keeps in a non-public property.
+	/// A node of the layers tree made for one layer, or for none, which it keeps in a non-public
+	/// property.
 	/// </summary>
 	public class LayersTreeNodeBase : TreeNode
 	{
-		public LayersTreeNodeBase(Layer layer) : base(layer.Dataset.Name)
+		public LayersTreeNodeBase(Layer layer) : base(layer == null ? null : layer.Dataset.Name)
 		{
 			this.Layer = layer;
 		}

@@ -3,6 +3,8 @@ using System.Linq;
 using System.Windows.Forms;
 using SuperMap.Data;
 using SuperMap.Desktop;
+using SuperMap.Desktop.UI;
+using SuperMap.UI;
 using ThemeEps2D.Example;
 using Xunit;
 using Application = SuperMap.Desktop.Application;
@@ -51,6 +53,16 @@ namespace ThemeEps2D.Tests
 			Application.ActiveDatasets = Host.Datasets(types);
 			PluginHost.SelectActiveMapLayers();
 			Assert.Equal(enabled, plugin.Find(command).Action.Enable());
+		}
+		[Fact]
+		public void LayerEps2DModifierPassesOverANodeWithNoLayer()
+		{
+			PluginHost plugin = Host.Start();
+			Host.OpenMap(DatasetType.LineEPS);
+			PluginHost.SelectActiveMapLayers();
+			LayersTree layersTree = ((LayersControlManager)Application.ActiveApplication.MainForm.DockBarManager[typeof(LayersControlManager)].Control).LayersTree;
+			layersTree.SelectedNodes = new TreeNode[] { new LayersTreeNodeBase(null) }.Concat(layersTree.SelectedNodes).ToArray();
+			Assert.True(plugin.Find("LayerEps2DModifier").Action.Enable());
 		}
 		[Theory]
 		[InlineData(0, 0, 0, 0)]
