@@ -32,29 +32,35 @@ namespace ThemeEps2D
 				// While this is non-zero, layers added to the map are created as extension layers;
 				// it is reset to 0 after the loop so that later layer creation is not affected.
 				mapControl.Map.Layers.ExtensionTypeWhenCreateLayer = 10000;
-				for (int i = 0; i < count; i++)
+				try
 				{
-					// Datasets of any other type are skipped, so a mixed selection adds only the
-					// EPS ones.
-					if (CheckLayerDatasetIsEPSLayer(datasets[i]))
+					for (int i = 0; i < count; i++)
 					{
-						Layer layer = mapControl.Map.Layers.Add(datasets[i], true);
-						IntPtr ugcLayerEpsHandle = GetObjectHandle(layer);
-						// The first added layer is set up through the native library and becomes
-						// the reference; every later layer copies its parameters from it, so all
-						// of them share one setting.
-						if (refHandle == System.IntPtr.Zero)
+						// Datasets of any other type are skipped, so a mixed selection adds only the
+						// EPS ones.
+						if (CheckLayerDatasetIsEPSLayer(datasets[i]))
 						{
-							SetupUGLayerEps(ugcLayerEpsHandle);
-							refHandle = ugcLayerEpsHandle;
-						}
-						else
-						{
-							CloneUGLayerEpsParameter(refHandle, ugcLayerEpsHandle);
+							Layer layer = mapControl.Map.Layers.Add(datasets[i], true);
+							IntPtr ugcLayerEpsHandle = GetObjectHandle(layer);
+							// The first added layer is set up through the native library and becomes
+							// the reference; every later layer copies its parameters from it, so all
+							// of them share one setting.
+							if (refHandle == System.IntPtr.Zero)
+							{
+								SetupUGLayerEps(ugcLayerEpsHandle);
+								refHandle = ugcLayerEpsHandle;
+							}
+							else
+							{
+								CloneUGLayerEpsParameter(refHandle, ugcLayerEpsHandle);
+							}
 						}
 					}
 				}
-				mapControl.Map.Layers.ExtensionTypeWhenCreateLayer = 0;
+				finally
+				{
+					mapControl.Map.Layers.ExtensionTypeWhenCreateLayer = 0;
+				}
 				formMap.MapControl.Map.Refresh();
 			}
 			catch (System.Exception ex)

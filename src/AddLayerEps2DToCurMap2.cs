@@ -60,52 +60,58 @@ namespace ThemeEps2D
                 // SuLayerEps.mpx handles; reset to 0 after the loop so later layers added
                 // elsewhere are plain layers.
                 mapControl.Map.Layers.ExtensionTypeWhenCreateLayer = 10001;
-				for (int i = 0; i < num; i++)
+				try
 				{
-					// Datasets of other types are skipped without adding a layer, so the loop can
-					// add fewer layers than there are datasets.
-					if(CheckLayerDatasetIsEPSLayer(activeDatasets[i]))
+					for (int i = 0; i < num; i++)
 					{
-						Layer clayer = mapControl.Map.Layers.Add(activeDatasets[i], true);
-						IntPtr clayerHandle = this.GetObjectHandle(clayer);
-						// A zero handle marks that no layer has been added yet, so only the first
-						// symbol-library layer opens the dialog.
-						if (zeroHandle == IntPtr.Zero)
+						// Datasets of other types are skipped without adding a layer, so the loop can
+						// add fewer layers than there are datasets.
+						if(CheckLayerDatasetIsEPSLayer(activeDatasets[i]))
 						{
-							SetLayerEpsSymParameter mySetLayerEpsSymParameter = new SetLayerEpsSymParameter();
-                            mySetLayerEpsSymParameter.m_nMaxSymbolLevel = GetMaxSymbolLevel(clayerHandle);
-                            mySetLayerEpsSymParameter.m_nMinSymbolLevel = GetMinSymbolLevel(clayerHandle);
-                            mySetLayerEpsSymParameter.m_nDrawSymbolMode = GetDrawSymbolMode(clayerHandle);
-                            mySetLayerEpsSymParameter.m_nUseColorMode = GetUseColorMode(clayerHandle);
-                            mySetLayerEpsSymParameter.m_nCustomColor = GetCustomColor(clayerHandle);
-                            mySetLayerEpsSymParameter.m_dMapScale = GetMapScale(clayerHandle);
-                            // The native call returns a pointer to a UTF-16 string, which is read
-                            // here as Unicode to match the LPWStr used when the name is set.
-                            mySetLayerEpsSymParameter.m_strSymbolInfoField = Marshal.PtrToStringUni(GetSymFieldName(clayerHandle));
-							if (mySetLayerEpsSymParameter.ShowDialog() == DialogResult.OK)
+							Layer clayer = mapControl.Map.Layers.Add(activeDatasets[i], true);
+							IntPtr clayerHandle = this.GetObjectHandle(clayer);
+							// A zero handle marks that no layer has been added yet, so only the first
+							// symbol-library layer opens the dialog.
+							if (zeroHandle == IntPtr.Zero)
 							{
-                                SetMaxSymbolLevel(clayerHandle, mySetLayerEpsSymParameter.m_nMaxSymbolLevel);
-                                SetMinSymbolLevel(clayerHandle, mySetLayerEpsSymParameter.m_nMinSymbolLevel);
-                                SetDrawSymbolMode(clayerHandle, mySetLayerEpsSymParameter.m_nDrawSymbolMode);
-                                SetUseColorMode(clayerHandle, mySetLayerEpsSymParameter.m_nUseColorMode);
-                                SetCustomColor(clayerHandle, mySetLayerEpsSymParameter.m_nCustomColor);
-                                SetMapScale(clayerHandle, mySetLayerEpsSymParameter.m_dMapScale);
-                                SetSymFieldName(clayerHandle, mySetLayerEpsSymParameter.m_strSymbolInfoField);
+								SetLayerEpsSymParameter mySetLayerEpsSymParameter = new SetLayerEpsSymParameter();
+                                mySetLayerEpsSymParameter.m_nMaxSymbolLevel = GetMaxSymbolLevel(clayerHandle);
+                                mySetLayerEpsSymParameter.m_nMinSymbolLevel = GetMinSymbolLevel(clayerHandle);
+                                mySetLayerEpsSymParameter.m_nDrawSymbolMode = GetDrawSymbolMode(clayerHandle);
+                                mySetLayerEpsSymParameter.m_nUseColorMode = GetUseColorMode(clayerHandle);
+                                mySetLayerEpsSymParameter.m_nCustomColor = GetCustomColor(clayerHandle);
+                                mySetLayerEpsSymParameter.m_dMapScale = GetMapScale(clayerHandle);
+                                // The native call returns a pointer to a UTF-16 string, which is read
+                                // here as Unicode to match the LPWStr used when the name is set.
+                                mySetLayerEpsSymParameter.m_strSymbolInfoField = Marshal.PtrToStringUni(GetSymFieldName(clayerHandle));
+								if (mySetLayerEpsSymParameter.ShowDialog() == DialogResult.OK)
+								{
+                                    SetMaxSymbolLevel(clayerHandle, mySetLayerEpsSymParameter.m_nMaxSymbolLevel);
+                                    SetMinSymbolLevel(clayerHandle, mySetLayerEpsSymParameter.m_nMinSymbolLevel);
+                                    SetDrawSymbolMode(clayerHandle, mySetLayerEpsSymParameter.m_nDrawSymbolMode);
+                                    SetUseColorMode(clayerHandle, mySetLayerEpsSymParameter.m_nUseColorMode);
+                                    SetCustomColor(clayerHandle, mySetLayerEpsSymParameter.m_nCustomColor);
+                                    SetMapScale(clayerHandle, mySetLayerEpsSymParameter.m_dMapScale);
+                                    SetSymFieldName(clayerHandle, mySetLayerEpsSymParameter.m_strSymbolInfoField);
+								}
+                                // The handle is kept even when the dialog is cancelled, so the later
+                                // layers copy the first layer's unchanged values and the dialog never
+                                // shows a second time.
+                                zeroHandle = clayerHandle;
 							}
-                            // The handle is kept even when the dialog is cancelled, so the later
-                            // layers copy the first layer's unchanged values and the dialog never
-                            // shows a second time.
-                            zeroHandle = clayerHandle;
-						}
-						else
-						{
-							// The first layer is the source and the new layer the target of the
-							// copy; the argument order matters.
-							CloneUGLayerEpsParameter(zeroHandle,clayerHandle);							
+							else
+							{
+								// The first layer is the source and the new layer the target of the
+								// copy; the argument order matters.
+								CloneUGLayerEpsParameter(zeroHandle,clayerHandle);							
+							}
 						}
 					}
 				}
-                mapControl.Map.Layers.ExtensionTypeWhenCreateLayer = 0;
+				finally
+				{
+                    mapControl.Map.Layers.ExtensionTypeWhenCreateLayer = 0;
+				}
 				formMap.MapControl.Map.Refresh();
 			}
 			catch (System.Exception arg)

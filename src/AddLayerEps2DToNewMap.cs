@@ -31,26 +31,32 @@ namespace ThemeEps2D
 				IntPtr refHandle = System.IntPtr.Zero;
 				// Non-zero only while the layers are being added; it is reset to 0 after the loop.
 				mapControl.Map.Layers.ExtensionTypeWhenCreateLayer = 10000;
-				for (int i = 0; i < count; i++)
+				try
 				{
-					if (CheckLayerDatasetIsEPSLayer(datasets[i]))
+					for (int i = 0; i < count; i++)
 					{
-						Layer layer = mapControl.Map.Layers.Add(datasets[i], true);
-						IntPtr ugcLayerEpsHandle = GetObjectHandle(layer);
-						// The first EPS layer is set up natively and later layers clone its
-						// parameters, so one setting applies to all of them.
-						if (refHandle == System.IntPtr.Zero)
+						if (CheckLayerDatasetIsEPSLayer(datasets[i]))
 						{
-							SetupUGLayerEps(ugcLayerEpsHandle);
-							refHandle = ugcLayerEpsHandle;
-						}
-						else
-						{
-							CloneUGLayerEpsParameter(refHandle, ugcLayerEpsHandle);
+							Layer layer = mapControl.Map.Layers.Add(datasets[i], true);
+							IntPtr ugcLayerEpsHandle = GetObjectHandle(layer);
+							// The first EPS layer is set up natively and later layers clone its
+							// parameters, so one setting applies to all of them.
+							if (refHandle == System.IntPtr.Zero)
+							{
+								SetupUGLayerEps(ugcLayerEpsHandle);
+								refHandle = ugcLayerEpsHandle;
+							}
+							else
+							{
+								CloneUGLayerEpsParameter(refHandle, ugcLayerEpsHandle);
+							}
 						}
 					}
 				}
-				mapControl.Map.Layers.ExtensionTypeWhenCreateLayer = 0;
+				finally
+				{
+					mapControl.Map.Layers.ExtensionTypeWhenCreateLayer = 0;
+				}
 				formMap.MapControl.Map.Refresh();
 			}
 			catch (System.Exception ex)

@@ -61,49 +61,55 @@ namespace ThemeEps2D
                 // Must be set before the layers are added so they are created as the extension
                 // layer type; it is reset to 0 once the loop ends.
                 mapControl.Map.Layers.ExtensionTypeWhenCreateLayer = 10001;
-				for (int i = 0; i < num; i++)
+				try
 				{
-					if(CheckLayerDatasetIsEPSLayer(activeDatasets[i]))
+					for (int i = 0; i < num; i++)
 					{
-						Layer clayer = mapControl.Map.Layers.Add(activeDatasets[i], true);
-						IntPtr clayerHandle = this.GetObjectHandle(clayer);
-						// Only the first accepted dataset shows the dialog; the layers after it
-						// get its settings by cloning.
-						if (zeroHandle == IntPtr.Zero)
+						if(CheckLayerDatasetIsEPSLayer(activeDatasets[i]))
 						{
-							SetLayerEpsSymParameter mySetLayerEpsSymParameter = new SetLayerEpsSymParameter();
-                            mySetLayerEpsSymParameter.m_nMaxSymbolLevel = GetMaxSymbolLevel(clayerHandle);
-                            mySetLayerEpsSymParameter.m_nMinSymbolLevel = GetMinSymbolLevel(clayerHandle);
-                            mySetLayerEpsSymParameter.m_nDrawSymbolMode = GetDrawSymbolMode(clayerHandle);
-                            mySetLayerEpsSymParameter.m_nUseColorMode = GetUseColorMode(clayerHandle);
-                            mySetLayerEpsSymParameter.m_nCustomColor = GetCustomColor(clayerHandle);
-                            mySetLayerEpsSymParameter.m_dMapScale = GetMapScale(clayerHandle);
-                            // The field name is returned as a native UTF-16 pointer and decoded as
-                            // Unicode.
-                            mySetLayerEpsSymParameter.m_strSymbolInfoField = Marshal.PtrToStringUni(GetSymFieldName(clayerHandle));
-							if (mySetLayerEpsSymParameter.ShowDialog() == DialogResult.OK)
+							Layer clayer = mapControl.Map.Layers.Add(activeDatasets[i], true);
+							IntPtr clayerHandle = this.GetObjectHandle(clayer);
+							// Only the first accepted dataset shows the dialog; the layers after it
+							// get its settings by cloning.
+							if (zeroHandle == IntPtr.Zero)
 							{
-                                SetMaxSymbolLevel(clayerHandle, mySetLayerEpsSymParameter.m_nMaxSymbolLevel);
-                                SetMinSymbolLevel(clayerHandle, mySetLayerEpsSymParameter.m_nMinSymbolLevel);
-                                SetDrawSymbolMode(clayerHandle, mySetLayerEpsSymParameter.m_nDrawSymbolMode);
-                                SetUseColorMode(clayerHandle, mySetLayerEpsSymParameter.m_nUseColorMode);
-                                SetCustomColor(clayerHandle, mySetLayerEpsSymParameter.m_nCustomColor);
-                                SetMapScale(clayerHandle, mySetLayerEpsSymParameter.m_dMapScale);
-                                SetSymFieldName(clayerHandle, mySetLayerEpsSymParameter.m_strSymbolInfoField);
+								SetLayerEpsSymParameter mySetLayerEpsSymParameter = new SetLayerEpsSymParameter();
+                                mySetLayerEpsSymParameter.m_nMaxSymbolLevel = GetMaxSymbolLevel(clayerHandle);
+                                mySetLayerEpsSymParameter.m_nMinSymbolLevel = GetMinSymbolLevel(clayerHandle);
+                                mySetLayerEpsSymParameter.m_nDrawSymbolMode = GetDrawSymbolMode(clayerHandle);
+                                mySetLayerEpsSymParameter.m_nUseColorMode = GetUseColorMode(clayerHandle);
+                                mySetLayerEpsSymParameter.m_nCustomColor = GetCustomColor(clayerHandle);
+                                mySetLayerEpsSymParameter.m_dMapScale = GetMapScale(clayerHandle);
+                                // The field name is returned as a native UTF-16 pointer and decoded as
+                                // Unicode.
+                                mySetLayerEpsSymParameter.m_strSymbolInfoField = Marshal.PtrToStringUni(GetSymFieldName(clayerHandle));
+								if (mySetLayerEpsSymParameter.ShowDialog() == DialogResult.OK)
+								{
+                                    SetMaxSymbolLevel(clayerHandle, mySetLayerEpsSymParameter.m_nMaxSymbolLevel);
+                                    SetMinSymbolLevel(clayerHandle, mySetLayerEpsSymParameter.m_nMinSymbolLevel);
+                                    SetDrawSymbolMode(clayerHandle, mySetLayerEpsSymParameter.m_nDrawSymbolMode);
+                                    SetUseColorMode(clayerHandle, mySetLayerEpsSymParameter.m_nUseColorMode);
+                                    SetCustomColor(clayerHandle, mySetLayerEpsSymParameter.m_nCustomColor);
+                                    SetMapScale(clayerHandle, mySetLayerEpsSymParameter.m_dMapScale);
+                                    SetSymFieldName(clayerHandle, mySetLayerEpsSymParameter.m_strSymbolInfoField);
+								}
+                                // Stored whether or not the user pressed OK, so a cancel leaves the
+                                // first layer's defaults and these are what get cloned.
+                                zeroHandle = clayerHandle;
 							}
-                            // Stored whether or not the user pressed OK, so a cancel leaves the
-                            // first layer's defaults and these are what get cloned.
-                            zeroHandle = clayerHandle;
-						}
-						else
-						{
-							// Copies every symbol setting from the first layer to this one in one
-							// native call.
-							CloneUGLayerEpsParameter(zeroHandle,clayerHandle);							
+							else
+							{
+								// Copies every symbol setting from the first layer to this one in one
+								// native call.
+								CloneUGLayerEpsParameter(zeroHandle,clayerHandle);							
+							}
 						}
 					}
 				}
-                mapControl.Map.Layers.ExtensionTypeWhenCreateLayer = 0;
+				finally
+				{
+                    mapControl.Map.Layers.ExtensionTypeWhenCreateLayer = 0;
+				}
 				formMap.MapControl.Map.Refresh();
 			}
 			catch (System.Exception arg)
