@@ -11,8 +11,8 @@ using Application = SuperMap.Desktop.Application;
 namespace ThemeEps2D.Tests
 {
 	/// <summary>
-	/// The rules the commands rest on: when each is enabled, how the dialog maps the modes, and
-	/// what a failing Run() does.
+	/// The rules the commands rest on: when each is enabled, how the dialog maps the modes and
+	/// takes its numbers, and what a failing Run() does.
 	/// </summary>
 	public class RuleTests
 	{
