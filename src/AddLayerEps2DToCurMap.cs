@@ -75,10 +75,9 @@ namespace ThemeEps2D
 		unsafe private IntPtr GetObjectHandle(Layer myLayer)
 		{
 			System.Reflection.PropertyInfo pro = myLayer.GetType().GetProperty("ugcHandle", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance);
-			Pointer val2 = pro.GetValue(myLayer, null) as Pointer;
-			void* Ptr = Pointer.Unbox(val2);
-			IntPtr ugcHandle = new System.IntPtr(Ptr);
-			return ugcHandle;
+			Pointer ptr = pro.GetValue(myLayer, null) as Pointer;
+			void* p = Pointer.Unbox(ptr);
+			return new IntPtr(p);
 		}
 		/// <summary>
 		/// Enabled only when the active form is a map window and every active dataset is an EPS

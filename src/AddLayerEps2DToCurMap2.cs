@@ -131,8 +131,7 @@ namespace ThemeEps2D
             PropertyInfo prop = myLayer.GetType().GetProperty("ugcHandle", BindingFlags.Instance | BindingFlags.NonPublic);
             Pointer ptr = prop.GetValue(myLayer, null) as Pointer;
             void* p = Pointer.Unbox(ptr);
-            IntPtr retHandle = new IntPtr(p);
-            return retHandle;
+            return new IntPtr(p);
         }
 		/// <summary>
 		/// The command is enabled only when a map window is active and every selected dataset is a

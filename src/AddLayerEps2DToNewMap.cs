@@ -67,10 +67,9 @@ namespace ThemeEps2D
 		unsafe private IntPtr GetObjectHandle(Layer myLayer)
 		{
 			System.Reflection.PropertyInfo pro = myLayer.GetType().GetProperty("ugcHandle", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance);
-			Pointer val2 = pro.GetValue(myLayer, null) as Pointer;
-			void* Ptr = Pointer.Unbox(val2);
-			IntPtr ugcHandle = new System.IntPtr(Ptr);
-			return ugcHandle;
+			Pointer ptr = pro.GetValue(myLayer, null) as Pointer;
+			void* p = Pointer.Unbox(ptr);
+			return new IntPtr(p);
 		}
 		/// <summary>
 		/// Needs no open map window, since Run creates one. Returns false if any active dataset is

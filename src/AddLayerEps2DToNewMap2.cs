@@ -127,8 +127,7 @@ namespace ThemeEps2D
             PropertyInfo prop = myLayer.GetType().GetProperty("ugcHandle", BindingFlags.Instance | BindingFlags.NonPublic);
             Pointer ptr = prop.GetValue(myLayer, null) as Pointer;
             void* p = Pointer.Unbox(ptr);
-            IntPtr retHandle = new IntPtr(p);
-            return retHandle;
+            return new IntPtr(p);
         }
 		/// <summary>
 		/// Does not require an active map because Run makes its own; it is disabled only when some

@@ -73,10 +73,9 @@ namespace ThemeEps2D
 		unsafe private IntPtr GetObjectHandle(LayerEPS myLayer)
 		{
 			System.Reflection.PropertyInfo pro = myLayer.GetType().GetProperty("ugcHandle", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance);
-			Pointer val2 = pro.GetValue(myLayer, null) as Pointer;
-			void* Ptr = Pointer.Unbox(val2);
-			IntPtr ugcHandle = new System.IntPtr(Ptr);
-			return ugcHandle;
+			Pointer ptr = pro.GetValue(myLayer, null) as Pointer;
+			void* p = Pointer.Unbox(ptr);
+			return new IntPtr(p);
 		}
 	}
 }

@@ -117,8 +117,7 @@ namespace ThemeEps2D
             PropertyInfo prop = myLayer.GetType().GetProperty("ugcHandle", BindingFlags.Instance | BindingFlags.NonPublic);
             Pointer ptr = prop.GetValue(myLayer, null) as Pointer;
             void* p = Pointer.Unbox(ptr);
-            IntPtr retHandle = new IntPtr(p);
-            return retHandle;
+            return new IntPtr(p);
         }
 		/// <summary>
 		/// Enabled as soon as one selected layer has a symbol-library dataset; unlike the add
