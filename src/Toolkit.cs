@@ -22,15 +22,14 @@ namespace ThemeEps2D
 			// Public and non-public properties are both searched, so the lookup works whichever
 			// way the node type exposes "Layer". It returns null if the value is not a Layer.
 			System.Reflection.PropertyInfo pro = layersTreeNodeBase.GetType().GetProperty("Layer", System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.GetProperty);
-			Layer layer = pro.GetValue(layersTreeNodeBase, null) as Layer;
-			return layer;
+			return pro.GetValue(layersTreeNodeBase, null) as Layer;
 		}
 		internal static void UpdateChildNode(LayersTreeNodeBase layersTreeNodeBase)
 		{
 			// Throws if the node type has no "UpdateChildNode" method, because the lookup then
 			// returns null.
-			System.Reflection.MethodInfo pro = layersTreeNodeBase.GetType().GetMethod("UpdateChildNode", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.InvokeMethod | System.Reflection.BindingFlags.Instance);
-			pro.Invoke(layersTreeNodeBase, null);
+			System.Reflection.MethodInfo method = layersTreeNodeBase.GetType().GetMethod("UpdateChildNode", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.InvokeMethod | System.Reflection.BindingFlags.Instance);
+			method.Invoke(layersTreeNodeBase, null);
 		}
 	}
 }
