@@ -54,15 +54,15 @@ namespace ThemeEps2D
 				IFormMap formMap = Application.ActiveApplication.MainForm.FormManager.ActiveForm as IFormMap;
 				SuperMap.UI.MapControl mapControl = formMap.MapControl;
 				SuperMap.Data.Dataset[] activeDatasets = Application.ActiveDatasets;
-				int num = activeDatasets.Length;
-                IntPtr zeroHandle = System.IntPtr.Zero;
+				int count = activeDatasets.Length;
+                IntPtr refHandle = System.IntPtr.Zero;
                 // Set before any Add so each new layer is created with the extension type that
                 // SuLayerEps.mpx handles; reset to 0 after the loop so later layers added
                 // elsewhere are plain layers.
                 mapControl.Map.Layers.ExtensionTypeWhenCreateLayer = 10001;
 				try
 				{
-					for (int i = 0; i < num; i++)
+					for (int i = 0; i < count; i++)
 					{
 						// Datasets of other types are skipped without adding a layer, so the loop can
 						// add fewer layers than there are datasets.
@@ -72,7 +72,7 @@ namespace ThemeEps2D
 							IntPtr clayerHandle = this.GetObjectHandle(clayer);
 							// A zero handle marks that no layer has been added yet, so only the first
 							// symbol-library layer opens the dialog.
-							if (zeroHandle == IntPtr.Zero)
+							if (refHandle == IntPtr.Zero)
 							{
 								SetLayerEpsSymParameter mySetLayerEpsSymParameter = new SetLayerEpsSymParameter();
                                 mySetLayerEpsSymParameter.m_nMaxSymbolLevel = GetMaxSymbolLevel(clayerHandle);
@@ -97,13 +97,13 @@ namespace ThemeEps2D
                                 // The handle is kept even when the dialog is cancelled, so the later
                                 // layers copy the first layer's unchanged values and the dialog never
                                 // shows a second time.
-                                zeroHandle = clayerHandle;
+                                refHandle = clayerHandle;
 							}
 							else
 							{
 								// The first layer is the source and the new layer the target of the
 								// copy; the argument order matters.
-								CloneUGLayerEpsParameter(zeroHandle,clayerHandle);							
+								CloneUGLayerEpsParameter(refHandle,clayerHandle);							
 							}
 						}
 					}
@@ -114,11 +114,11 @@ namespace ThemeEps2D
 				}
 				formMap.MapControl.Map.Refresh();
 			}
-			catch (System.Exception arg)
+			catch (System.Exception ex)
 			{
 				// Any failure, including an active form that is not a map, is only written to the
 				// output window, and layers already added stay on the map.
-				Application.ActiveApplication.Output.Output(arg);
+				Application.ActiveApplication.Output.Output(ex);
 			}
 		}
 

@@ -56,14 +56,14 @@ namespace ThemeEps2D
 				IFormMap formMap = Application.ActiveApplication.CreateMapWindow();
 				SuperMap.UI.MapControl mapControl = formMap.MapControl;
 				SuperMap.Data.Dataset[] activeDatasets = Application.ActiveDatasets;
-				int num = activeDatasets.Length;
-                IntPtr zeroHandle = IntPtr.Zero;
+				int count = activeDatasets.Length;
+                IntPtr refHandle = IntPtr.Zero;
                 // Must be set before the layers are added so they are created as the extension
                 // layer type; it is reset to 0 once the loop ends.
                 mapControl.Map.Layers.ExtensionTypeWhenCreateLayer = 10001;
 				try
 				{
-					for (int i = 0; i < num; i++)
+					for (int i = 0; i < count; i++)
 					{
 						if(CheckLayerDatasetIsEPSLayer(activeDatasets[i]))
 						{
@@ -71,7 +71,7 @@ namespace ThemeEps2D
 							IntPtr clayerHandle = this.GetObjectHandle(clayer);
 							// Only the first accepted dataset shows the dialog; the layers after it
 							// get its settings by cloning.
-							if (zeroHandle == IntPtr.Zero)
+							if (refHandle == IntPtr.Zero)
 							{
 								SetLayerEpsSymParameter mySetLayerEpsSymParameter = new SetLayerEpsSymParameter();
                                 mySetLayerEpsSymParameter.m_nMaxSymbolLevel = GetMaxSymbolLevel(clayerHandle);
@@ -95,13 +95,13 @@ namespace ThemeEps2D
 								}
                                 // Stored whether or not the user pressed OK, so a cancel leaves the
                                 // first layer's defaults and these are what get cloned.
-                                zeroHandle = clayerHandle;
+                                refHandle = clayerHandle;
 							}
 							else
 							{
 								// Copies every symbol setting from the first layer to this one in one
 								// native call.
-								CloneUGLayerEpsParameter(zeroHandle,clayerHandle);							
+								CloneUGLayerEpsParameter(refHandle,clayerHandle);							
 							}
 						}
 					}
@@ -112,9 +112,9 @@ namespace ThemeEps2D
 				}
 				formMap.MapControl.Map.Refresh();
 			}
-			catch (System.Exception arg)
+			catch (System.Exception ex)
 			{
-				Application.ActiveApplication.Output.Output(arg);
+				Application.ActiveApplication.Output.Output(ex);
 			}
 		}
 

@@ -56,7 +56,7 @@ namespace ThemeEps2D
 			SuperMap.UI.LayersTree layersTree = (dockBar.Control as SuperMap.Desktop.UI.LayersControlManager).LayersTree;
 			if (layersTree.SelectedNodes.Length > 0)
 			{
-                IntPtr zeroHandle = System.IntPtr.Zero;
+                IntPtr refHandle = System.IntPtr.Zero;
 				for (int i = 0; i < layersTree.SelectedNodes.Length; i++)
 				{
 					SuperMap.UI.LayersTreeNodeBase layersTreeNodeBase = layersTree.SelectedNodes[i] as SuperMap.UI.LayersTreeNodeBase;
@@ -70,7 +70,7 @@ namespace ThemeEps2D
                             IntPtr clayerHandle = this.GetObjectHandle(layerFromLayersTree);
 							// The first selected symbol-library layer is the one edited in the
 							// dialog and becomes the clone source.
-							if (zeroHandle == IntPtr.Zero)
+							if (refHandle == IntPtr.Zero)
 							{
 								SetLayerEpsSymParameter mySetLayerEpsSymParameter = new SetLayerEpsSymParameter();
                                 mySetLayerEpsSymParameter.m_nMaxSymbolLevel = GetMaxSymbolLevel(clayerHandle);
@@ -95,13 +95,13 @@ namespace ThemeEps2D
 
                                 // Kept even after a cancel, so the other selected layers still
                                 // receive the first layer's current settings.
-                                zeroHandle = clayerHandle;
+                                refHandle = clayerHandle;
 							}
 							else
 							{
 								// The source is the first layer and the target this one; swapping
 								// them would overwrite the edited settings.
-								CloneUGLayerEpsParameter(zeroHandle, clayerHandle);
+								CloneUGLayerEpsParameter(refHandle, clayerHandle);
 							}
 						}
 					}
