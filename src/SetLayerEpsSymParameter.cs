@@ -124,7 +124,7 @@ namespace ThemeEps2D
 			this.m_nMinSymbolLevel = minSymbolLevel;
 			this.m_strSymbolInfoField = this.textBox_SymbolInfoField.Text;
 			// Packs the colour back into the same 0x00BBGGRR layout that the Load handler reads.
-			this.m_nCustomColor = ((int)this.panel1.BackColor.B << 16 | (int)this.panel1.BackColor.G << 8 | (int)this.panel1.BackColor.R);
+			this.m_nCustomColor = (this.panel1.BackColor.B << 16 | this.panel1.BackColor.G << 8 | this.panel1.BackColor.R);
 		}
 		private void button_Cancel_Click(object sender, System.EventArgs e)
 		{
