@@ -59,7 +59,7 @@ namespace ThemeEps2D
                 // Set before any Add so each new layer is created with the extension type that
                 // SuLayerEps.mpx handles; reset to 0 after the loop so later layers added
                 // elsewhere are plain layers.
-                mapControl.Map.Layers.ExtensionTypeWhenCreateLayer = 10001;
+                mapControl.Map.Layers.ExtensionTypeWhenCreateLayer = LayerEPS.LayerExtensionType;
 				try
 				{
 					for (int i = 0; i < count; i++)

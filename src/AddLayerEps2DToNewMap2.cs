@@ -60,7 +60,7 @@ namespace ThemeEps2D
                 IntPtr refHandle = IntPtr.Zero;
                 // Must be set before the layers are added so they are created as the extension
                 // layer type; it is reset to 0 once the loop ends.
-                mapControl.Map.Layers.ExtensionTypeWhenCreateLayer = 10001;
+                mapControl.Map.Layers.ExtensionTypeWhenCreateLayer = LayerEPS.LayerExtensionType;
 				try
 				{
 					for (int i = 0; i < count; i++)

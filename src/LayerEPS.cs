@@ -11,7 +11,7 @@ namespace ThemeEps2D
 	/// </summary>
 	internal class LayerEPS : LayerExtensionBase
 	{
-		private const int LayerExtensionType = 10001;
+		internal const int LayerExtensionType = 10001;
 		private IntPtr m_handle;
 		[DllImport("SuThemeEps.mpx", EntryPoint = "CreatUGLayerEps")]
 		private static extern IntPtr CreatUGLayerEps();
