@@ -80,7 +80,7 @@ namespace ThemeEps2D
                                 mySetLayerEpsSymParameter.m_nDrawSymbolMode = GetDrawSymbolMode(clayerHandle);
                                 mySetLayerEpsSymParameter.m_nUseColorMode = GetUseColorMode(clayerHandle);
                                 mySetLayerEpsSymParameter.m_nCustomColor = GetCustomColor(clayerHandle);
-                                mySetLayerEpsSymParameter.m_dMapScale = GetMapScale(clayerHandle);
+                                mySetLayerEpsSymParameter.m_nMapScale = GetMapScale(clayerHandle);
                                 // The native call returns a pointer to a UTF-16 string, which is read
                                 // here as Unicode to match the LPWStr used when the name is set.
                                 mySetLayerEpsSymParameter.m_strSymbolInfoField = Marshal.PtrToStringUni(GetSymFieldName(clayerHandle));
@@ -91,7 +91,7 @@ namespace ThemeEps2D
                                     SetDrawSymbolMode(clayerHandle, mySetLayerEpsSymParameter.m_nDrawSymbolMode);
                                     SetUseColorMode(clayerHandle, mySetLayerEpsSymParameter.m_nUseColorMode);
                                     SetCustomColor(clayerHandle, mySetLayerEpsSymParameter.m_nCustomColor);
-                                    SetMapScale(clayerHandle, mySetLayerEpsSymParameter.m_dMapScale);
+                                    SetMapScale(clayerHandle, mySetLayerEpsSymParameter.m_nMapScale);
                                     SetSymFieldName(clayerHandle, mySetLayerEpsSymParameter.m_strSymbolInfoField);
 								}
                                 // The handle is kept even when the dialog is cancelled, so the later

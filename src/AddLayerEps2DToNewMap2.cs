@@ -79,7 +79,7 @@ namespace ThemeEps2D
                                 mySetLayerEpsSymParameter.m_nDrawSymbolMode = GetDrawSymbolMode(clayerHandle);
                                 mySetLayerEpsSymParameter.m_nUseColorMode = GetUseColorMode(clayerHandle);
                                 mySetLayerEpsSymParameter.m_nCustomColor = GetCustomColor(clayerHandle);
-                                mySetLayerEpsSymParameter.m_dMapScale = GetMapScale(clayerHandle);
+                                mySetLayerEpsSymParameter.m_nMapScale = GetMapScale(clayerHandle);
                                 // The field name is returned as a native UTF-16 pointer and decoded as
                                 // Unicode.
                                 mySetLayerEpsSymParameter.m_strSymbolInfoField = Marshal.PtrToStringUni(GetSymFieldName(clayerHandle));
@@ -90,7 +90,7 @@ namespace ThemeEps2D
                                     SetDrawSymbolMode(clayerHandle, mySetLayerEpsSymParameter.m_nDrawSymbolMode);
                                     SetUseColorMode(clayerHandle, mySetLayerEpsSymParameter.m_nUseColorMode);
                                     SetCustomColor(clayerHandle, mySetLayerEpsSymParameter.m_nCustomColor);
-                                    SetMapScale(clayerHandle, mySetLayerEpsSymParameter.m_dMapScale);
+                                    SetMapScale(clayerHandle, mySetLayerEpsSymParameter.m_nMapScale);
                                     SetSymFieldName(clayerHandle, mySetLayerEpsSymParameter.m_strSymbolInfoField);
 								}
                                 // Stored whether or not the user pressed OK, so a cancel leaves the

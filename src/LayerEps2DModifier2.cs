@@ -78,7 +78,7 @@ namespace ThemeEps2D
                                 mySetLayerEpsSymParameter.m_nDrawSymbolMode = GetDrawSymbolMode(clayerHandle);
                                 mySetLayerEpsSymParameter.m_nUseColorMode = GetUseColorMode(clayerHandle);
                                 mySetLayerEpsSymParameter.m_nCustomColor = GetCustomColor(clayerHandle);
-                                mySetLayerEpsSymParameter.m_dMapScale = GetMapScale(clayerHandle);
+                                mySetLayerEpsSymParameter.m_nMapScale = GetMapScale(clayerHandle);
                                 // The dialog is filled from the layer's current values, so
                                 // pressing OK without edits writes the same values back.
                                 mySetLayerEpsSymParameter.m_strSymbolInfoField = Marshal.PtrToStringUni(GetSymFieldName(clayerHandle));
@@ -89,7 +89,7 @@ namespace ThemeEps2D
                                     SetDrawSymbolMode(clayerHandle, mySetLayerEpsSymParameter.m_nDrawSymbolMode);
                                     SetUseColorMode(clayerHandle, mySetLayerEpsSymParameter.m_nUseColorMode);
                                     SetCustomColor(clayerHandle, mySetLayerEpsSymParameter.m_nCustomColor);
-                                    SetMapScale(clayerHandle, mySetLayerEpsSymParameter.m_dMapScale);
+                                    SetMapScale(clayerHandle, mySetLayerEpsSymParameter.m_nMapScale);
                                     SetSymFieldName(clayerHandle, mySetLayerEpsSymParameter.m_strSymbolInfoField);
 								}
 

@@ -12,7 +12,7 @@ namespace ThemeEps2D
 		public int m_nDrawSymbolMode;
 		public int m_nUseColorMode;
 		public int m_nCustomColor;
-		public int m_dMapScale;
+		public int m_nMapScale;
 		public string m_strSymbolInfoField;
 		private System.ComponentModel.IContainer components = null;
 		private System.Windows.Forms.Label label1;
@@ -66,7 +66,7 @@ namespace ThemeEps2D
 					this.radioButton5.Checked = true;
 				}
 			}
-			this.textBox_mapScale.Text = this.m_dMapScale.ToString();
+			this.textBox_mapScale.Text = this.m_nMapScale.ToString();
 			this.textBox_MaxSymbolLevel.Text = this.m_nMaxSymbolLevel.ToString();
 			this.textBox_MinSymbolLevel.Text = this.m_nMinSymbolLevel.ToString();
 			this.textBox_SymbolInfoField.Text = this.m_strSymbolInfoField;
@@ -119,7 +119,7 @@ namespace ThemeEps2D
 				this.DialogResult = System.Windows.Forms.DialogResult.None;
 				return;
 			}
-			this.m_dMapScale = mapScale;
+			this.m_nMapScale = mapScale;
 			this.m_nMaxSymbolLevel = maxSymbolLevel;
 			this.m_nMinSymbolLevel = minSymbolLevel;
 			this.m_strSymbolInfoField = this.textBox_SymbolInfoField.Text;
