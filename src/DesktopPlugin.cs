@@ -12,7 +12,7 @@ namespace ThemeEps2D
 		/// </summary>
 		public override bool Initialize()
 		{
-			LayerEPS.Preper();
+			LayerEPS.Prepare();
 			return true;
 		}
 		public override bool ExitInstance()

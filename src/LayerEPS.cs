@@ -32,7 +32,7 @@ namespace ThemeEps2D
 				e.LayerExtension = new LayerEPS(e.Handle);
 			}
 		}
-		public static void Preper()
+		public static void Prepare()
 		{
 		}
 		/// <summary>
