@@ -12,7 +12,7 @@ using Application = SuperMap.Desktop.Application;
 namespace ThemeEps2D.Tests
 {
 	/// <summary>
-	/// One test a job: the plug-in loaded from its config, then each of its six commands.
+	/// The plug-in loaded from its config, then each of its six commands, one test each.
 	/// </summary>
 	public class CommandTests
 	{
